@@ -5,6 +5,15 @@ using System.Windows.Forms;
 
 internal partial class Module1
 {
+    internal static unsafe std.NativeValue* LocaleFacetPrimary;
+    internal static unsafe std.NativeValue* LocaleFacetSecondary;
+
+    [System.STAThread]
+    internal static unsafe int Main()
+    {
+        return __CxxPureMSILEntry(0, null, null);
+    }
+
     /// <summary>
     /// Entry point that returns the result of Generate as the process exit code.
     /// </summary>
@@ -21,6 +30,25 @@ internal partial class Module1
     internal static unsafe void ResetPrimaryFacet()
     {
         LocaleFacetPrimary = null;
+    }
+
+    /// <summary>
+    /// Joins the words of a CamelCase subsystem name with '_', e.g. ElettronicServices gives
+    /// Elettronic_Services.
+    /// </summary>
+    internal static string subsystemSeparator(string subsystem)
+    {
+        return System.Text.RegularExpressions.Regex.Replace(subsystem, "(?<=[a-z])(?=[A-Z])", "_");
+    }
+
+    /// <summary>
+    /// True when the _MEMBER_IDX line holds the subsystem's member, named after the subsystem or
+    /// after its member name, in upper case with "_ME" appended.
+    /// </summary>
+    internal static bool subsystem_compare(string member, string subsystem, string subsystemMember)
+    {
+        string entry = member.Trim().TrimEnd(',');
+        return entry == subsystemSeparator(subsystem).ToUpper() + "_ME" || entry == subsystemMember.ToUpper() + "_ME";
     }
 }
 
