@@ -135,7 +135,7 @@ internal partial class Module1
 			};
 			string[] outputFiles =
 			{
-				"Diagnosis_constructor.c",
+				"diagnosis_constructor.c",
 				"diagnosis_idx.h",
 				"diagnosis_types.h",
 				"diagnosis_table_default.c",
@@ -1302,7 +1302,7 @@ internal partial class Module1
 					for (int i = 0; i < inputCount; i++)
 					{
 						string classification = inputConditions[i, 3].ToString();
-						string condition = inputConditions[i, 5].ToString();
+						string condition = string.Join("_", inputConditions[i, 5].Split(' '));
 						// The trailing comma is left off the last masking entry by counting
 						// against maskingCount.
 						if (condition != "" && classification != "FAILURE")
@@ -1346,7 +1346,7 @@ internal partial class Module1
 							behaviourName = string.Join("_", nameParts, 1, nameParts.Length - 1);
 							for (int k = 0; k < enumCount; k++)
 							{
-								if (enumBehaviours[k, 1] == behaviourName && outputPrefix == enumBehaviours[k, 3])
+								if (string.Join("_", enumBehaviours[k, 1].Split(' ')) == behaviourName && outputPrefix == enumBehaviours[k, 3])
 								{
 									isEnumBehaviour = true;
 									break;
