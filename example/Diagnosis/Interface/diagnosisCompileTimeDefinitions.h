@@ -1,0 +1,15 @@
+/* Diagnosis: compile time definitions (sample source of the example tree). */
+#define DIAGNOSIS_VERSION "1.2.0"
+
+//@CodeGen start@ <COMPILE TIME DEFINITIONS>
+#define DIAGNOSIS_USE_CONFIGURABLE_BEHAVIOUR
+#define DIAGNOSIS_USE_CONDITION_DETAILS
+#define DIAGNOSIS_USE_ALARM_DETAILED_HISTORY
+//@CodeGen end@ <COMPILE TIME DEFINITIONS>
+
+//@CodeGen start@ <MACROS>
+#define DIAGNOSIS_UPDATE_RATE_MSEC                    100
+#define DIAGNOSIS_ACTIVE_CONDITION_MAX_GROUP_NUMBER   2
+#define DIAGNOSIS_ACTIVE_CONDITION_MAX_NUMBER         8
+#define DIAGNOSIS_CONDITION_DETAILS_MAX_NUMBER         4
+//@CodeGen end@ <MACROS>
