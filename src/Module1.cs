@@ -12,6 +12,8 @@ internal partial class Module1
 	/// </summary>
 	internal static int Generate()
 	{
+		StreamReader subsystemReader = null;
+		StreamReader[] sourceReaders = null;
 		try
 		{
 			string communication = "";
@@ -101,7 +103,6 @@ internal partial class Module1
 			}
 
 			string coordinatorFolder = "..\\Coordinator";
-			StreamReader subsystemReader = null;
 			try
 			{
 				subsystemReader = new StreamReader(coordinatorFolder + "\\Interface\\subsystem_idx.h");
@@ -153,7 +154,7 @@ internal partial class Module1
 				"diagnosis_table.h",
 				"diagnosis.h",
 				"diagnosis_attributes.h",
-				"diagnosis.h"
+				"diagnosisCompileTimeDefinitions.h"
 			};
 			// Entry 6 ends each message with a blank line, so its tag errors are spaced out more
 			// in the report.
@@ -169,7 +170,7 @@ internal partial class Module1
 				new string[] { "ATTRIBUTE DATACLASS" },
 				new string[] { "COMPILE TIME DEFINITIONS", "MACROS" }
 			};
-			StreamReader[] sourceReaders = new StreamReader[sourceFiles.Length];
+			sourceReaders = new StreamReader[sourceFiles.Length];
 			string[] outputPaths = new string[sourceFiles.Length];
 			for (int i = 0; i < sourceFiles.Length; i++)
 			{
@@ -1040,22 +1041,24 @@ internal partial class Module1
 						constantInitLines.Add("{");
 					}
 
-					string enumOutputName = null;
 					for (int i = 0; i < enumCount; i++)
 					{
+						string enumOutputName = null;
 						string behaviourName = enumBehaviours[i, 1];
 						string outputDescriptor = enumBehaviours[i, 3];
 						string defaultValue = enumBehaviours[i, 4];
 						for (int k = 0; k < outputs.rowsData; k++)
 						{
-							// When the descriptor is not in the outputs table, the name found for
-							// an earlier row is reused. For the first row this leaves it null, and
-							// the ToUpper call throws.
 							if (outputDescriptor == outputs.data[k, 3])
 							{
 								enumOutputName = outputs.data[k, 2];
 								break;
 							}
+						}
+						// A descriptor that the outputs table lacks stops the run.
+						if (enumOutputName == null)
+						{
+							throw new Exception("Output descriptor " + outputDescriptor + " of behaviour " + behaviourName + " isn't in Diagnosis_output.csv");
 						}
 						behaviourName = string.Join("_", behaviourName.Split(' '));
 						staticTypeLines.Add("    TUSIGN8 " + behaviourName + ";");
@@ -1075,9 +1078,9 @@ internal partial class Module1
 						staticInitLines.Add("    " + enumOutputName.ToUpper() + "_" + defaultValue + ",    //" + behaviourName);
 					}
 
-					string constantOutputName = null;
 					for (int i = 0; i < constantCount; i++)
 					{
+						string constantOutputName = null;
 						string behaviourName = constantBehaviours[i, 1];
 						string outputDescriptor = constantBehaviours[i, 3];
 						string defaultValue = constantBehaviours[i, 4];
@@ -1088,6 +1091,10 @@ internal partial class Module1
 								constantOutputName = outputs.data[k, 2];
 								break;
 							}
+						}
+						if (constantOutputName == null)
+						{
+							throw new Exception("Output descriptor " + outputDescriptor + " of behaviour " + behaviourName + " isn't in Diagnosis_output.csv");
 						}
 						behaviourName = string.Join("_", behaviourName.Split(' '));
 						constantTypeLines.Add("    TUSIGN8 " + behaviourName + ";");
@@ -1144,9 +1151,9 @@ internal partial class Module1
 				List<string> classificationNames = new List<string>();
 				string[] conditionDetailNames = new string[conditionDetailsCount];
 				int conditionDetailNameCount = 0;
-				string subsystemMember = null;
 				for (int row = 0; row < inputCount; row++)
 				{
+					string subsystemMember = null;
 					string subsystem = inputRows[row, 0].ToString();
 					string alarmName = inputRows[row, 1].ToString();
 					string priority = inputRows[row, 2].ToString();
@@ -1162,6 +1169,10 @@ internal partial class Module1
 						{
 							subsystemMember = inputs.data[k, 2];
 						}
+					}
+					if (subsystemMember == null)
+					{
+						throw new Exception("Subsystem " + subsystem + " of the input table isn't in Diagnosis_input.csv");
 					}
 					if (row == 0)
 					{
@@ -2038,9 +2049,8 @@ internal partial class Module1
 						writer.WriteLine("enum _E_DIAGNOSIS_DC_INDEXES");
 						writer.WriteLine("{");
 						// This must stay in line with the dataclass list written for the
-						// constructor. That list checks useConfigurableBehaviour as well, while
-						// this one does not.
-						if (constantCount > 0)
+						// constructor, so it checks useConfigurableBehaviour as well.
+						if (useConfigurableBehaviour && constantCount > 0)
 						{
 							writer.WriteLine("  DIAGNOSIS_DC_IDX_CONSTANT,");
 						}
@@ -2179,6 +2189,24 @@ internal partial class Module1
 			// All errors, including data errors and missing files, end up here, and no file is
 			// written after a validation failure.
 			MessageBox.Show(ex.Message, "Entry Diagnosis Code Generator Errors", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+		}
+		finally
+		{
+			// Readers that an error left open are closed here; closing a closed reader does nothing.
+			if (subsystemReader != null)
+			{
+				subsystemReader.Close();
+			}
+			if (sourceReaders != null)
+			{
+				foreach (StreamReader reader in sourceReaders)
+				{
+					if (reader != null)
+					{
+						reader.Close();
+					}
+				}
+			}
 		}
 		return 0;
 	}

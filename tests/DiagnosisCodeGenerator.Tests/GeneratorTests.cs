@@ -109,6 +109,18 @@ public class GeneratorTests
     }
 
     [Fact]
+    public void WithoutConfigurableBehaviourNoConstantDataclassIsIndexed()
+    {
+        string root = CopyExample();
+        Edit(root, "Diagnosis/Definition/Diagnosis_compilingSwitches.csv", ",DIAGNOSIS_USE_CONFIGURABLE_BEHAVIOUR,\n", "");
+
+        Assert.Equal(new[] { Success }, Run(root));
+
+        Assert.DoesNotContain("CONSTRUCTOR_DC_CONSTANT", Read(root, Sources[0]));
+        Assert.Contains("{\n  DIAGNOSIS_DC_IDX_DYNAMIC,", Read(root, Sources[5]));
+    }
+
+    [Fact]
     public void CommunicationTypeAndVariantChooseTheSubfolders()
     {
         string root = CopyExample();
