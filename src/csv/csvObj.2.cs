@@ -191,12 +191,11 @@ namespace csv
             NextLine = 0;
 
             String Exception1 = "Missing File --> " + path;
-            // Only a NullReferenceException is rewrapped with the path; a missing file surfaces as
-            // the StreamReader's own exception.
+            // A file or folder that cannot be found is rewrapped with the path.
             try
             {
                 read = new System.IO.StreamReader(path);
-            } catch (NullReferenceException)
+            } catch (System.IO.IOException)
             {
                 NullReferenceException invalidDataException = new NullReferenceException(Exception1);
                 throw invalidDataException;
@@ -208,13 +207,13 @@ namespace csv
                 ColName = line.Split(delimiter);
                 x = ColName.Length;
                 cols = x;
-                // Staging buffers hold at most 100 reserved and 100 data rows; a 101st row of
-                // either kind overflows the index.
-                idx = new string[100, x];
-                id = new string[100, cols];
+                // Staging buffers have a row for every line of the file, enough for either kind.
+                int fileLines = System.IO.File.ReadAllLines(path).Length;
+                idx = new string[fileLines, x];
+                id = new string[fileLines, cols];
                 colName =new string[cols];
-                // Column count is fixed by the header; a later row with fewer fields throws, extra
-                // fields are dropped.
+                // Column count is fixed by the header; a later row's missing fields are left empty,
+                // extra fields are dropped.
                 while (NextLine < cols)
                 {
                     colName[NextLine] = ColName[NextLine];
@@ -234,7 +233,7 @@ namespace csv
                     {
                         while (NextLine < cols)
                         {
-                            idx.SetValue(ColName[NextLine], nextResDataLine, NextLine);
+                            idx.SetValue(NextLine < ColName.Length ? ColName[NextLine] : "", nextResDataLine, NextLine);
                             NextLine += 1;
                         }
                         nextResDataLine += 1;
@@ -243,7 +242,7 @@ namespace csv
                     {
                         while (NextLine < cols)
                         {
-                            id.SetValue(ColName[NextLine], NextDataLine, NextLine);
+                            id.SetValue(NextLine < ColName.Length ? ColName[NextLine] : "", NextDataLine, NextLine);
                             NextLine += 1;
                         }
                         NextDataLine += 1;
@@ -280,6 +279,7 @@ namespace csv
                 }
             } catch (System.Exception e)
             {
+                read.Close();
                 // Rethrowing with throw e resets the stack trace to this method.
                 throw e;
             }

@@ -25,10 +25,11 @@ namespace csv
 		public csvObj(string filePath)
 		{
 
+			StreamReader sr = null;
 			try
 			{
 				csvFilePath = filePath;
-				StreamReader sr = File.OpenText(csvFilePath);
+				sr = File.OpenText(csvFilePath);
 				string input;
 				int j,k;
 				int i=1;
@@ -53,14 +54,16 @@ namespace csv
 					{
 						j = 0;
 						colName[0] = "RowsNumber";
-						// The last name on the line is kept only when the line ends with a comma,
-						// because the loop takes only text that comes before a comma.
+						// The loop takes the text before each comma; a last name with no comma
+						// after it is taken below.
 						while(input.IndexOf(',')>0)
 						{
 							colName[j+1] = input.Substring(0,input.IndexOf(','));
 							input = input.Substring(input.IndexOf(',')+1);
 							j++;
 						}
+						if(input != "")
+							colName[j+1] = input;
 						// Only the first four lines are needed for sizing, so reading stops here
 						// and the file is reopened below.
 						break;
@@ -81,25 +84,25 @@ namespace csv
 				{
 					if(i<rowsHeader)
 					{
-						// Header rows keep everything after their first comma, so the label is
-						// dropped.
-						info[i,0] = input.Substring(input.IndexOf(',')+1) ;
+						// Header rows are kept whole, label included, so csv_reserved can find
+						// its label.
+						info[i,0] = input;
 					}
 					 
 					if(i>=rowsHeader)
 					{
 						data[i-rowsHeader,0] = (i-rowsHeader).ToString();
 					
-						// A row that begins with a comma or has none is left all null apart from
-						// its index, because IndexOf must be greater than 0.
-						while(input.IndexOf(',')>0)
+						// A row that has no comma is left all null apart from its index; an empty
+						// field is kept as an empty string.
+						while(input.IndexOf(',')>=0)
 						{
 							string newdata;
 							newdata = input.Substring(0,input.IndexOf(','));
 							data[i-rowsHeader,1] = newdata;
 							input = input.Substring(input.IndexOf(',')+1);
 							k = 2;
-							while(input.IndexOf(',')>0)
+							while(input.IndexOf(',')>=0)
 							{
 								data[i-rowsHeader,k] = input.Substring(0,input.IndexOf(','));
 								input = input.Substring(input.IndexOf(',')+1);
@@ -119,14 +122,16 @@ namespace csv
 			}
 			catch(Exception e)
 			{
+			if(sr != null)
+				sr.Close();
 			throw new Exception(e.Message, e);
 			}
 		}
 
 		/// <summary>
-		/// Finds the last header row whose label is "#Reserved Data" and splits the header rows
-		/// from there into reservedData. When no such row exists, i reaches rowsHeader, the array
-		/// is empty, and reservedInfo[0] throws.
+		/// Finds the last header row whose label is "#Reserved Data", copies the header rows from
+		/// there into reservedInfo and splits that row's fields into reservedData. When no such
+		/// row exists, i reaches rowsHeader and the copy, which would start at row -1, throws.
 		/// </summary>
 		public void csv_reserved()
 		{
@@ -142,10 +147,10 @@ namespace csv
 				}
 				i ++;
 			}
-			reservedInfo = new string [rowsHeader - i];
-			for(int k=0;k<rowsHeader-i;k++)
+			reservedInfo = new string [i + 1];
+			for(int k=0;k<=i;k++)
 			{
-				reservedInfo[k] = info[i+k,0];
+				reservedInfo[k] = info[rowsHeader-i-1+k,0];
 			}
 
 			while(reservedInfo[0].IndexOf(',')>0)
@@ -153,8 +158,9 @@ namespace csv
 				string reservedInfoValue;
 				reservedInfoValue = reservedInfo[0].Substring(0,reservedInfo[0].IndexOf(','));
 				reservedInfo[0] = reservedInfo[0].Substring(reservedInfo[0].IndexOf(',')+1);
+				string reservedFields = reservedInfo[0];
 				i = 0;
-				while(reservedInfo[0].IndexOf(',')>0)
+				while(reservedInfo[0].IndexOf(',')>=0)
 				{
 					i++;
 					reservedInfo[0] = reservedInfo[0].Substring(reservedInfo[0].IndexOf(',')+1);
@@ -163,18 +169,18 @@ namespace csv
 				reservedData = new string [20];
 				reservedData[0] = reservedInfoValue;
 				int j = 0;
-				while(j < i)
+				while(j <= i)
 				{
 					j++;
-					if(j<i)
+					if(j<=i)
 					{
-						reservedInfoValue = reservedInfo[j].Substring(0,reservedInfo[j].IndexOf(','));
-						reservedInfo[j] = reservedInfo[j].Substring(reservedInfo[j].IndexOf(',')+1);
+						reservedInfoValue = reservedFields.Substring(0,reservedFields.IndexOf(','));
+						reservedFields = reservedFields.Substring(reservedFields.IndexOf(',')+1);
 						reservedData[j] = reservedInfoValue;
 					}
 					else 
 					{
-						reservedData[j] = reservedInfo[j];
+						reservedData[j] = reservedFields;
 					}
 				}
 			}

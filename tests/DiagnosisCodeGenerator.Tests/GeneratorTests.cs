@@ -86,6 +86,8 @@ public class GeneratorTests
             File.WriteAllText(Path.Combine(root, source), Regex.Replace(Read(root, source), @"(//@CodeGen start@ <([^>]+)>\n)[\s\S]*?(?=//@CodeGen end@ <\2>)", "$1"));
         }
         Dictionary<string, string> blanked = Snapshot(root);
+        // More than 100 rows load; switches with other names change nothing.
+        File.AppendAllText(Path.Combine(root, "Diagnosis/Definition/Diagnosis_compilingSwitches.csv"), string.Concat(Enumerable.Range(0, 100).Select(i => ",UNUSED_" + i + ",\n")));
 
         Assert.Equal(new[] { Success }, Run(root));
 
@@ -179,6 +181,7 @@ public class GeneratorTests
     {
         string root = CopyExample();
         Edit(root, "Diagnosis/Definition/Diagnosis_output.csv", ",Hart_Status,", ",,");
+        Edit(root, "Diagnosis/Definition/Diagnosis_output.csv", ",Coordinator_Fail,coordinatorFailDescriptor", ",Coordinator_Fail");
         Edit(root, "Diagnosis/Definition/Diagnosis_behaviour.csv", ",failsafeLevel,", ",Alarm Status,");
         Edit(root, "Diagnosis/Definition/Diagnosis_inputTable.csv", ",COMM_ERROR,4,", ",COMM_ERROR,1,");
         Edit(root, "Diagnosis/Definition/Diagnosis_userOutputCondition.csv", ",Task Timeout,30\n,Comm Error,31\n", ",Below,29\n,Low,30\n,High,47\n,Above,48\n");
@@ -186,7 +189,7 @@ public class GeneratorTests
         Dictionary<string, string> before = Snapshot(root);
 
         Assert.Equal(new[] { Errors +
-            "--- Output Subsystems Data Errors --- \nRow 0 - Column Output is empty\n\n" +
+            "--- Output Subsystems Data Errors --- \nRow 0 - Column Output is empty\nRow 1 - Column Descriptor is empty\n\n" +
             "--- Behaviour Objects Data Errors --- \nRow 0 - Duplicate object name at row 1\n\n" +
             "--- Input Table Data Errors --- \nRow 3 - There is the same output condition or priority on row 0 but the other columns doesn't match!\n\n" +
             "--- Output Conditions Data Errors --- \nRow 0 - Column Value contains a valua that isn't in the range 30-47\nRow 3 - Column Value contains a valua that isn't in the range 30-47\n\n" +
@@ -211,15 +214,16 @@ public class GeneratorTests
     [Fact]
     public void CsvLibraryReadsAMetadataHeadedTable()
     {
-        const string Table = "Header rows,5\nData rows,2\nColumns,3\nCode,Description,Value,\nReserved,#Reserved Data,0x01,\nE01,Sensor failure,1\nE02,Board failure,2\n";
+        const string Table = "Header rows,5\nData rows,2\nColumns,3\nCode,Description,Value\n#Reserved Data,0x01,,0x03\nE01,Sensor failure,1\n,Board failure,2\n";
         string path = Path.GetTempFileName();
         File.WriteAllText(path, Table);
 
         var table = new csv.csvObj(path);
 
         Assert.Equal(new[] { "RowsNumber", "Code", "Description", "Value" }, table.colName);
-        Assert.Equal(new[,] { { "0", "E01", "Sensor failure", "1" }, { "1", "E02", "Board failure", "2" } }, table.data);
-        Assert.Equal("#Reserved Data,0x01,", table.info[4, 0]);
+        Assert.Equal(new[,] { { "0", "E01", "Sensor failure", "1" }, { "1", "", "Board failure", "2" } }, table.data);
+        Assert.Equal("#Reserved Data,0x01,,0x03", table.info[4, 0]);
+        Assert.Equal(new[] { "#Reserved Data", "0x01", "", "0x03", null }, table.reservedData.Take(5));
         Assert.Equal(new[] { 5, 2, 4 }, new[] { table.rowsHeader, table.rowsData, table.cols });
 
         File.WriteAllText(path, Table.Replace("#Reserved Data", "Notes"));
