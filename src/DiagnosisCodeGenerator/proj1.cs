@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 internal partial class Module1
@@ -65,16 +64,16 @@ namespace DiagnosisCodeGenerator
         /// </summary>
         public Form1()
         {
-            bool c = false;
+            bool initialized = false;
 
             try
             {
                 InitializeComponent();
-                c = true;
+                initialized = true;
             }
             finally
             {
-                if (!c)
+                if (!initialized)
                 {
                     base.Dispose(true);
                 }
@@ -83,23 +82,18 @@ namespace DiagnosisCodeGenerator
 
         private void DisposeComponents()
         {
-            Container c = components;
-
-            if (c != null)
+            if (components != null)
             {
-                c.Dispose();
+                components.Dispose();
             }
         }
 
         private void InitializeComponent()
         {
             components = new Container();
-            Size p = new Size(300, 300);
-            Size = p;
+            Size = new Size(300, 300);
             Text = "Form1";
-            System.Windows.Forms.Padding c;
-            c = new System.Windows.Forms.Padding(0);
-            Padding = c;
+            Padding = new System.Windows.Forms.Padding(0);
             AutoScaleMode = AutoScaleMode.Font;
         }
 
@@ -107,9 +101,9 @@ namespace DiagnosisCodeGenerator
         /// With a true argument the container is disposed first, and the finally still runs base
         /// disposal even though the try returns.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        protected override void Dispose(bool disposing)
         {
-            if (c)
+            if (disposing)
             {
                 try
                 {
