@@ -38,57 +38,56 @@ namespace csv
         {
             string s = "";
 
-            int colIterator, rowIterator, colIteratorNested;
+            int row, col;
 
-            rowIterator = 0;
+            row = 0;
 
             s += "RESERVED\n";
-            if (rowIterator < rowsReserved)
+            if (row < rowsReserved)
             {
                 do
                 {
-                    colIteratorNested = 0;
-                    if (colIteratorNested < cols)
+                    col = 0;
+                    if (col < cols)
                     {
                         do
                         {
-                            s += reservedData.GetValue(rowIterator, colIteratorNested);
-                            if (colIteratorNested + 1 != cols)
+                            s += reservedData.GetValue(row, col);
+                            if (col + 1 != cols)
                                 s += ";";
 
-                            colIteratorNested += 1;
-                        } while (colIteratorNested < cols);
+                            col += 1;
+                        } while (col < cols);
                     }
-                    if (rowIterator + 1 != rowsReserved)
+                    if (row + 1 != rowsReserved)
                         s += "\n";
 
-                    rowIterator += 1;
-                } while (rowIterator < rowsReserved);
+                    row += 1;
+                } while (row < rowsReserved);
             }
-            colIterator = 0;
+            row = 0;
             s += "\n\nDATA\n";
-            // colIterator walks rows and rowIterator walks columns here, the reverse of the names.
-            if (colIterator < rowsData)
+            if (row < rowsData)
             {
                 do
                 {
-                    rowIterator = 0;
-                    if (rowIterator < cols)
+                    col = 0;
+                    if (col < cols)
                     {
                         do
                         {
-                            s += data.GetValue(colIterator, rowIterator);
-                            if (rowIterator + 1 != cols)
+                            s += data.GetValue(row, col);
+                            if (col + 1 != cols)
                                 s += ";";
 
-                            rowIterator += 1;
-                        } while (rowIterator < cols);
+                            col += 1;
+                        } while (col < cols);
                     }
-                    if (colIterator + 1 != rowsData)
+                    if (row + 1 != rowsData)
                         s += "\n";
 
-                    colIterator += 1;
-                } while (colIterator < rowsData);
+                    row += 1;
+                } while (row < rowsData);
             }
 
             return s;
@@ -104,71 +103,71 @@ namespace csv
             // written.
             string s = null;
 
-            int NextLine, RowToWrite, dataloop, resreve;
+            int col, dataRow, reservedCol, reservedRow;
 
-            var write = new System.IO.StreamWriter(path);
+            var writer = new System.IO.StreamWriter(path);
 
-            NextLine = 0;
-            if (NextLine < cols)
+            col = 0;
+            if (col < cols)
             {
                 do
                 {
-                    s += colName[NextLine];
-                    if (NextLine + 1 != cols)
+                    s += colName[col];
+                    if (col + 1 != cols)
                         s += ";";
 
-                    NextLine += 1;
-                } while (NextLine < cols);
+                    col += 1;
+                } while (col < cols);
             }
-            write.WriteLine(s);
-            resreve = 0;
+            writer.WriteLine(s);
+            reservedRow = 0;
             // Row count comes from Length / cols, so cols must be non-zero and match the arrays'
             // width, e.g. 12 cells over 3 columns gives 4 rows.
-            if (resreve < reservedData.Length / cols)
+            if (reservedRow < reservedData.Length / cols)
             {
                 do
                 {
                     s = "";
-                    dataloop = 0;
-                    if (dataloop < cols)
+                    reservedCol = 0;
+                    if (reservedCol < cols)
                     {
                         do
                         {
-                            s += reservedData.GetValue(resreve, dataloop);
-                            if (dataloop + 1 != cols)
+                            s += reservedData.GetValue(reservedRow, reservedCol);
+                            if (reservedCol + 1 != cols)
                                 s += ";";
 
-                            dataloop += 1;
-                        } while (dataloop < cols);
+                            reservedCol += 1;
+                        } while (reservedCol < cols);
                     }
-                    write.WriteLine(s);
-                    resreve += 1;
-                } while (resreve < reservedData.Length / cols);
+                    writer.WriteLine(s);
+                    reservedRow += 1;
+                } while (reservedRow < reservedData.Length / cols);
             }
-            RowToWrite = 0;
-            if (RowToWrite < data.Length / cols)
+            dataRow = 0;
+            if (dataRow < data.Length / cols)
             {
                 do
                 {
                     s = "";
-                    NextLine = 0;
-                    if (NextLine < cols)
+                    col = 0;
+                    if (col < cols)
                     {
                         do
                         {
-                            s += data.GetValue(RowToWrite, NextLine);
-                            if (NextLine + 1 != cols)
+                            s += data.GetValue(dataRow, col);
+                            if (col + 1 != cols)
                                 s += ";";
 
-                            NextLine += 1;
-                        } while (NextLine < cols);
+                            col += 1;
+                        } while (col < cols);
                     }
-                    write.WriteLine(s);
-                    RowToWrite += 1;
-                } while (RowToWrite < data.Length / cols);
+                    writer.WriteLine(s);
+                    dataRow += 1;
+                } while (dataRow < data.Length / cols);
             }
             // Closed only on success; an exception in the loops leaves the file handle open.
-            write.Close();
+            writer.Close();
         }
         /// <summary>
         /// Reads path into colName, reservedData and data, setting cols, rowsReserved and rowsData.
@@ -176,110 +175,107 @@ namespace csv
         private void load()
         {
             char[] delimiter;
-            int NextLine, NextDataLine, nextResDataLine;
-            string[] ColName;
+            int col, dataRow, reservedRow;
+            string[] fields;
             string line;
-            string[,] id, idx;
-            int x;
-            System.IO.StreamReader read = null;
+            string[,] dataBuffer, reservedBuffer;
+            System.IO.StreamReader reader = null;
             // Both ',' and ';' split fields, so a line may mix them.
             delimiter = new char[2];
             delimiter[0] = ',';
             delimiter[1] = ';';
-            NextDataLine = 0;
-            nextResDataLine = 0;
-            NextLine = 0;
+            dataRow = 0;
+            reservedRow = 0;
+            col = 0;
 
-            String Exception1 = "Missing File --> " + path;
+            String missingFileMessage = "Missing File --> " + path;
             // A file or folder that cannot be found is rewrapped with the path.
             try
             {
-                read = new System.IO.StreamReader(path);
+                reader = new System.IO.StreamReader(path);
             } catch (System.IO.IOException)
             {
-                NullReferenceException invalidDataException = new NullReferenceException(Exception1);
-                throw invalidDataException;
+                throw new NullReferenceException(missingFileMessage);
             }
             try
             {
-                line = read.ReadLine();
+                line = reader.ReadLine();
                 // An empty file gives a null line and a NullReferenceException here.
-                ColName = line.Split(delimiter);
-                x = ColName.Length;
-                cols = x;
+                fields = line.Split(delimiter);
+                cols = fields.Length;
                 // Staging buffers have a row for every line of the file, enough for either kind.
                 int fileLines = System.IO.File.ReadAllLines(path).Length;
-                idx = new string[fileLines, x];
-                id = new string[fileLines, cols];
+                reservedBuffer = new string[fileLines, cols];
+                dataBuffer = new string[fileLines, cols];
                 colName =new string[cols];
                 // Column count is fixed by the header; a later row's missing fields are left empty,
                 // extra fields are dropped.
-                while (NextLine < cols)
+                while (col < cols)
                 {
-                    colName[NextLine] = ColName[NextLine];
-                    NextLine += 1;
+                    colName[col] = fields[col];
+                    col += 1;
                 }
                 while (true)
                 {
-                    line = read.ReadLine();
+                    line = reader.ReadLine();
                     if (line == null)
                         break;
 
-                    ColName = line.Split(delimiter);
-                    NextLine = 0;
+                    fields = line.Split(delimiter);
+                    col = 0;
                     // The first field decides the row kind: non-empty means reserved, empty means
                     // data.
-                    if (ColName[0] != "")
+                    if (fields[0] != "")
                     {
-                        while (NextLine < cols)
+                        while (col < cols)
                         {
-                            idx.SetValue(NextLine < ColName.Length ? ColName[NextLine] : "", nextResDataLine, NextLine);
-                            NextLine += 1;
+                            reservedBuffer.SetValue(col < fields.Length ? fields[col] : "", reservedRow, col);
+                            col += 1;
                         }
-                        nextResDataLine += 1;
+                        reservedRow += 1;
                     }
                     else
                     {
-                        while (NextLine < cols)
+                        while (col < cols)
                         {
-                            id.SetValue(NextLine < ColName.Length ? ColName[NextLine] : "", NextDataLine, NextLine);
-                            NextLine += 1;
+                            dataBuffer.SetValue(col < fields.Length ? fields[col] : "", dataRow, col);
+                            col += 1;
                         }
-                        NextDataLine += 1;
+                        dataRow += 1;
                     }
                 }
-                read.Close();
-                rowsReserved = nextResDataLine;
-                rowsData = NextDataLine;
+                reader.Close();
+                rowsReserved = reservedRow;
+                rowsData = dataRow;
                 // Buffers are copied into arrays sized exactly to the row counts, so Length / cols
                 // in write gives the real row count.
                 reservedData = new string[rowsReserved, cols];
-                nextResDataLine = 0;
-                while (nextResDataLine < rowsReserved)
+                reservedRow = 0;
+                while (reservedRow < rowsReserved)
                 {
-                    NextLine = 0;
-                    while (NextLine < cols)
+                    col = 0;
+                    while (col < cols)
                     {
-                        reservedData.SetValue(idx.GetValue(nextResDataLine, NextLine), nextResDataLine, NextLine);
-                        NextLine += 1;
+                        reservedData.SetValue(reservedBuffer.GetValue(reservedRow, col), reservedRow, col);
+                        col += 1;
                     }
-                    nextResDataLine += 1;
+                    reservedRow += 1;
                 }
                 data = new string[rowsData, cols];
-                NextDataLine = 0;
-                while (NextDataLine < rowsData)
+                dataRow = 0;
+                while (dataRow < rowsData)
                 {
-                    NextLine = 0;
-                    while (NextLine < cols)
+                    col = 0;
+                    while (col < cols)
                     {
-                        data.SetValue(id.GetValue(NextDataLine, NextLine), NextDataLine, NextLine);
-                        NextLine += 1;
+                        data.SetValue(dataBuffer.GetValue(dataRow, col), dataRow, col);
+                        col += 1;
                     }
-                    NextDataLine += 1;
+                    dataRow += 1;
                 }
             } catch (System.Exception e)
             {
-                read.Close();
+                reader.Close();
                 // Rethrowing with throw e resets the stack trace to this method.
                 throw e;
             }
