@@ -49,13 +49,13 @@ internal partial class Module1
 				{
 					// The communication table gives the communication type in row 0 and the
 					// optional variant in row 1. Together they choose a subfolder such as "X_Y\".
-					communication = communicationType.data.GetValue(0, 1).ToString();
+					communication = communicationType.data[0, 1];
 					if (communication != "")
 					{
 						subFolder = communication + "\\";
 						try
 						{
-							variant = communicationType.data.GetValue(1, 1).ToString();
+							variant = communicationType.data[1, 1];
 							if (variant != "")
 							{
 								subFolder = communication + "_" + variant + "\\";
@@ -221,7 +221,7 @@ internal partial class Module1
 					backupWriter.WriteLine(line);
 					// Only the compile-time definitions header is checked for a version. Its
 					// DIAGNOSIS_VERSION line must contain reserved field 2 of the switches table.
-					if (fileIndex == sourceFiles.Length - 1 && line.Contains("DIAGNOSIS_VERSION") && !line.Contains(compileSwitches.reservedData.GetValue(1, 2).ToString()))
+					if (fileIndex == sourceFiles.Length - 1 && line.Contains("DIAGNOSIS_VERSION") && !line.Contains(compileSwitches.reservedData[1, 2]))
 					{
 						versionError = "Module revision doesn't match with diagnosis code version!";
 					}
@@ -272,11 +272,11 @@ internal partial class Module1
 			// searched from row 3 on.
 			for (int row = 3; row < compileSwitches.rowsData; row++)
 			{
-				if (compileSwitches.data[row, 1].ToString().Contains("DIAGNOSIS_USE_CONFIGURABLE_BEHAVIOUR"))
+				if (compileSwitches.data[row, 1].Contains("DIAGNOSIS_USE_CONFIGURABLE_BEHAVIOUR"))
 				{
 					useConfigurableBehaviour = true;
 				}
-				if (compileSwitches.data[row, 1].ToString().Contains("DIAGNOSIS_USE_ALARM_DETAILED_HISTORY"))
+				if (compileSwitches.data[row, 1].Contains("DIAGNOSIS_USE_ALARM_DETAILED_HISTORY"))
 				{
 					useAlarmDetailedHistory = true;
 				}
@@ -287,9 +287,9 @@ internal partial class Module1
 			{
 				for (int col = 1; col < inputs.cols; col++)
 				{
-					if (inputs.data[row, col].ToString() == "")
+					if (inputs.data[row, col] == "")
 					{
-						inputErrors += "Row " + row + " - Column " + inputs.colName[col].ToString() + " is empty\n";
+						inputErrors += "Row " + row + " - Column " + inputs.colName[col] + " is empty\n";
 					}
 				}
 			}
@@ -299,9 +299,9 @@ internal partial class Module1
 			{
 				for (int col = 1; col < outputs.cols; col++)
 				{
-					if (outputs.data[row, col].ToString() == "")
+					if (outputs.data[row, col] == "")
 					{
-						outputErrors += "Row " + row + " - Column " + outputs.colName[col].ToString() + " is empty\n";
+						outputErrors += "Row " + row + " - Column " + outputs.colName[col] + " is empty\n";
 					}
 				}
 			}
@@ -313,14 +313,14 @@ internal partial class Module1
 				{
 					for (int col = 1; col < behaviour.cols; col++)
 					{
-						if (behaviour.data[row, col].ToString() == "")
+						if (behaviour.data[row, col] == "")
 						{
-							behaviourErrors += "Row " + row + " - Column " + behaviour.colName[col].ToString() + " is empty\n";
+							behaviourErrors += "Row " + row + " - Column " + behaviour.colName[col] + " is empty\n";
 						}
 					}
 					for (int other = row + 1; other < behaviour.rowsData; other++)
 					{
-						if (behaviour.data[row, 1].ToString() == behaviour.data[other, 1].ToString())
+						if (behaviour.data[row, 1] == behaviour.data[other, 1])
 						{
 							behaviourErrors += "Row " + row + " - Duplicate object name at row " + other + "\n";
 						}
@@ -333,16 +333,16 @@ internal partial class Module1
 			{
 				for (int col = 1; col < outputConditions.cols; col++)
 				{
-					if (outputConditions.data[row, col].ToString() == "")
+					if (outputConditions.data[row, col] == "")
 					{
-						conditionErrors += "Row " + row + " - Column " + outputConditions.colName[col].ToString() + " is empty\n";
+						conditionErrors += "Row " + row + " - Column " + outputConditions.colName[col] + " is empty\n";
 					}
 					else if (col == 2)
 					{
 						int conditionValue;
 						try
 						{
-							conditionValue = Convert.ToInt16(outputConditions.data[row, 2].ToString());
+							conditionValue = Convert.ToInt16(outputConditions.data[row, 2]);
 						}
 						catch (Exception)
 						{
@@ -350,7 +350,7 @@ internal partial class Module1
 						}
 						if (conditionValue < 30 || conditionValue > 47)
 						{
-							conditionErrors += "Row " + row + " - Column " + outputConditions.colName[col].ToString() + " contains a valua that isn't in the range 30-47\n";
+							conditionErrors += "Row " + row + " - Column " + outputConditions.colName[col] + " contains a valua that isn't in the range 30-47\n";
 						}
 					}
 				}
@@ -369,7 +369,7 @@ internal partial class Module1
 				// detailed alarm history is off, and column 3 must parse as an Int16.
 				for (int col = 1; col < inputTable.cols - 2; col++)
 				{
-					if (inputTable.data[row, col].ToString() == "")
+					if (inputTable.data[row, col] == "")
 					{
 						// Rows that fail these checks are dropped without any report, and later
 						// indexes count only the rows that were kept.
@@ -384,7 +384,7 @@ internal partial class Module1
 					{
 						try
 						{
-							Convert.ToInt16(inputTable.data[row, 3].ToString());
+							Convert.ToInt16(inputTable.data[row, 3]);
 						}
 						catch (Exception)
 						{
@@ -397,8 +397,8 @@ internal partial class Module1
 				{
 					for (int col = 1; col < inputTable.cols; col++)
 					{
-						inputRows[inputCount, col - 1] = inputTable.data[row, col].ToString();
-						inputConditions[inputCount, col - 1] = inputTable.data[row, col].ToString();
+						inputRows[inputCount, col - 1] = inputTable.data[row, col];
+						inputConditions[inputCount, col - 1] = inputTable.data[row, col];
 					}
 					// Slot 8 stores the original table row, so error messages and fast-output
 					// lookups can refer back to the table. This assumes the table has at most 9
@@ -412,17 +412,17 @@ internal partial class Module1
 			{
 				try
 				{
-					int priority = Convert.ToInt16(inputRows[i, 2].ToString());
-					string classification = inputRows[i, 3].ToString();
-					string group = inputRows[i, 4].ToString();
-					string condition = inputRows[i, 5].ToString();
+					int priority = Convert.ToInt16(inputRows[i, 2]);
+					string classification = inputRows[i, 3];
+					string group = inputRows[i, 4];
+					string condition = inputRows[i, 5];
 					for (int j = i + 1; j < inputCount; j++)
 					{
-						string otherCondition = inputRows[j, 5].ToString();
+						string otherCondition = inputRows[j, 5];
 						int otherPriority;
 						try
 						{
-							otherPriority = Convert.ToInt16(inputRows[j, 2].ToString());
+							otherPriority = Convert.ToInt16(inputRows[j, 2]);
 						}
 						catch (Exception)
 						{
@@ -433,13 +433,13 @@ internal partial class Module1
 						// priority. Otherwise a conflict is reported.
 						if (otherCondition == condition || otherPriority == priority)
 						{
-							string otherClassification = inputRows[j, 3].ToString();
-							string otherGroup = inputRows[j, 4].ToString();
+							string otherClassification = inputRows[j, 3];
+							string otherGroup = inputRows[j, 4];
 							if (otherClassification == classification && otherGroup == group && priority != 0 && otherCondition == condition)
 							{
 								continue;
 							}
-							inputTableErrors += "Row " + inputRows[j, 8].ToString() + " - There is the same output condition or priority on row " + inputRows[i, 8].ToString() + " but the other columns doesn't match!\n";
+							inputTableErrors += "Row " + inputRows[j, 8] + " - There is the same output condition or priority on row " + inputRows[i, 8] + " but the other columns doesn't match!\n";
 						}
 					}
 				}
@@ -448,7 +448,7 @@ internal partial class Module1
 					// i is the position among the accepted rows, not the table row. A non-number
 					// in column 2 of the kept rows lands here, because the check above covered
 					// column 3.
-					inputTableErrors += "Row " + i + " - Column " + inputTable.colName[3].ToString() + " is not a number\n";
+					inputTableErrors += "Row " + i + " - Column " + inputTable.colName[3] + " is not a number\n";
 				}
 			}
 
@@ -461,10 +461,10 @@ internal partial class Module1
 				string inputIndex = null;
 				// Column 2 names a row of the input table. The fast output is kept only when that
 				// row was accepted, and it is then rewritten to the row's position in inputTable.
-				string inputRow = fastOutputTable.data[row, 2].ToString();
+				string inputRow = fastOutputTable.data[row, 2];
 				for (int k = 0; k < inputCount; k++)
 				{
-					if (inputRow == inputRows[k, 8].ToString())
+					if (inputRow == inputRows[k, 8])
 					{
 						inputFound = true;
 						inputIndex = k.ToString();
@@ -477,7 +477,7 @@ internal partial class Module1
 				}
 				for (int col = 1; col < fastOutputTable.cols; col++)
 				{
-					if (fastOutputTable.data[row, col].ToString() == "")
+					if (fastOutputTable.data[row, col] == "")
 					{
 						complete = false;
 						break;
@@ -487,7 +487,7 @@ internal partial class Module1
 				{
 					for (int col = 1; col < fastOutputTable.cols; col++)
 					{
-						fastOutputRows[fastOutputCount, col - 1] = fastOutputTable.data[row, col].ToString();
+						fastOutputRows[fastOutputCount, col - 1] = fastOutputTable.data[row, col];
 					}
 					fastOutputRows[fastOutputCount, 1] = inputIndex;
 					fastOutputCount++;
@@ -501,19 +501,19 @@ internal partial class Module1
 			{
 				for (int col = 1; col < compileSwitches.cols; col++)
 				{
-					if (compileSwitches.data[row, col].ToString() == "")
+					if (compileSwitches.data[row, col] == "")
 					{
-						switchErrors += "Row " + row + " - Column " + compileSwitches.colName[col].ToString() + " is empty\n";
+						switchErrors += "Row " + row + " - Column " + compileSwitches.colName[col] + " is empty\n";
 					}
 					else if (col == 2)
 					{
 						try
 						{
-							Convert.ToInt16(compileSwitches.data[row, 2].ToString());
+							Convert.ToInt16(compileSwitches.data[row, 2]);
 						}
 						catch (Exception)
 						{
-							switchErrors += "Row " + row + " - " + compileSwitches.data[row, 1].ToString() + " value is not a number\n";
+							switchErrors += "Row " + row + " - " + compileSwitches.data[row, 1] + " value is not a number\n";
 						}
 					}
 				}
@@ -551,7 +551,7 @@ internal partial class Module1
 					bool knownSwitch = false;
 					for (int k = 0; k < knownSwitches.Length; k++)
 					{
-						if (compileSwitches.data[row, 1].ToString().Contains(knownSwitches[k]))
+						if (compileSwitches.data[row, 1].Contains(knownSwitches[k]))
 						{
 							// Index 4 of knownSwitches is DIAGNOSIS_USE_CONDITION_DETAILS, so
 							// reordering that list would change this flag.
@@ -565,19 +565,19 @@ internal partial class Module1
 					}
 					if (knownSwitch)
 					{
-						compileDefinitionLines.Add("#define " + compileSwitches.data[row, 1].ToString());
+						compileDefinitionLines.Add("#define " + compileSwitches.data[row, 1]);
 					}
-					if (compileSwitches.data[row, 1].ToString().Contains("GROUP"))
+					if (compileSwitches.data[row, 1].Contains("GROUP"))
 					{
 						// Only the first group gets an explicit "= 0". The rest follow on in C
 						// enum order.
 						if (groupCount == 0)
 						{
-							groupLines.Add("  DIAGNOSIS_" + compileSwitches.data[row, 1].ToString() + " = 0,");
+							groupLines.Add("  DIAGNOSIS_" + compileSwitches.data[row, 1] + " = 0,");
 						}
 						else
 						{
-							groupLines.Add("  DIAGNOSIS_" + compileSwitches.data[row, 1].ToString() + ",");
+							groupLines.Add("  DIAGNOSIS_" + compileSwitches.data[row, 1] + ",");
 						}
 						groupCount++;
 					}
@@ -593,17 +593,17 @@ internal partial class Module1
 				// non-FAILURE condition is also counted for masking.
 				for (int i = 0; i < inputCount; i++)
 				{
-					string condition = inputConditions[i, 5].ToString();
+					string condition = inputConditions[i, 5];
 					if (condition != "")
 					{
-						if (inputConditions[i, 3].ToString() != "FAILURE")
+						if (inputConditions[i, 3] != "FAILURE")
 						{
 							maskingCount++;
 						}
 						conditionCount++;
 						for (int j = i + 1; j < inputCount; j++)
 						{
-							if (condition == inputConditions[j, 5].ToString())
+							if (condition == inputConditions[j, 5])
 							{
 								inputConditions[j, 5] = "";
 							}
@@ -615,11 +615,11 @@ internal partial class Module1
 				int conditionDetailsCount = 0;
 				for (int i = 0; i < inputCount; i++)
 				{
-					if (inputRows[i, 6].ToString() == "Yes")
+					if (inputRows[i, 6] == "Yes")
 					{
 						inputDetailsCount++;
 					}
-					if (inputRows[i, 7].ToString() == "Yes")
+					if (inputRows[i, 7] == "Yes")
 					{
 						conditionDetailsCount++;
 					}
@@ -702,7 +702,7 @@ internal partial class Module1
 					bool hasFastOutput = false;
 					for (int k = 0; k < fastOutputCount; k++)
 					{
-						string fastMember = fastOutputRows[k, 0].ToString();
+						string fastMember = fastOutputRows[k, 0];
 						if (member.Contains(fastMember.ToUpper()) && useConfigurableBehaviour)
 						{
 							hasFastOutput = true;
@@ -802,11 +802,10 @@ internal partial class Module1
 				{
 					string subsystem = inputs.data[row, 1];
 					string descriptor = inputs.data[row, 3];
-					string alarmSize = inputs.data[row, 7].ToString();
+					string alarmSize = inputs.data[row, 7];
 					// One alarm word covers eight bits. The integer division happens before Floor,
 					// so 7 gives 1, 8 gives 2 and 15 gives 2.
 					alarmSize = (Math.Floor((double)(Convert.ToInt16(alarmSize) / 8)) + 1d).ToString();
-					subsystemSeparator(subsystem);
 					string alarmInit;
 					if (alarmSize != "1")
 					{
@@ -862,9 +861,8 @@ internal partial class Module1
 					string memberName = inputs.data[row, 2];
 					string descriptor = inputs.data[row, 3];
 					string simulationIndex = inputs.data[row, 4];
-					string alarmSize = inputs.data[row, 7].ToString();
+					string alarmSize = inputs.data[row, 7];
 					alarmSize = (Math.Floor((double)(Convert.ToInt16(alarmSize) / 8)) + 1d).ToString();
-					subsystemSeparator(subsystem);
 					string alarmInit;
 					if (alarmSize != "1")
 					{
@@ -1154,14 +1152,14 @@ internal partial class Module1
 				for (int row = 0; row < inputCount; row++)
 				{
 					string subsystemMember = null;
-					string subsystem = inputRows[row, 0].ToString();
-					string alarmName = inputRows[row, 1].ToString();
-					string priority = inputRows[row, 2].ToString();
-					string classification = inputRows[row, 3].ToString();
-					string group = inputRows[row, 4].ToString();
-					string condition = inputRows[row, 5].ToString();
-					string inputDetails = inputRows[row, 6].ToString();
-					string conditionDetails = inputRows[row, 7].ToString();
+					string subsystem = inputRows[row, 0];
+					string alarmName = inputRows[row, 1];
+					string priority = inputRows[row, 2];
+					string classification = inputRows[row, 3];
+					string group = inputRows[row, 4];
+					string condition = inputRows[row, 5];
+					string inputDetails = inputRows[row, 6];
+					string conditionDetails = inputRows[row, 7];
 					// The last matching row of the inputs table wins.
 					for (int k = 0; k < inputs.rowsData; k++)
 					{
@@ -1269,8 +1267,8 @@ internal partial class Module1
 						// each name appears once.
 						for (int k = row + 1; k < inputCount; k++)
 						{
-							string otherCondition = string.Join("_", inputRows[k, 5].ToString().Split(' '));
-							string otherDetails = inputRows[k, 7].ToString();
+							string otherCondition = string.Join("_", inputRows[k, 5].Split(' '));
+							string otherDetails = inputRows[k, 7];
 							if (otherDetails == "Yes" && conditionName == otherCondition)
 							{
 								lastOccurrence = false;
@@ -1312,7 +1310,7 @@ internal partial class Module1
 					int maskingIndex = 0;
 					for (int i = 0; i < inputCount; i++)
 					{
-						string classification = inputConditions[i, 3].ToString();
+						string classification = inputConditions[i, 3];
 						string condition = string.Join("_", inputConditions[i, 5].Split(' '));
 						// The trailing comma is left off the last masking entry by counting
 						// against maskingCount.
@@ -1343,9 +1341,9 @@ internal partial class Module1
 				{
 					for (int i = 0; i < fastOutputCount; i++)
 					{
-						string member = fastOutputRows[i, 0].ToString();
-						string inputIndex = fastOutputRows[i, 1].ToString();
-						string behaviourName = fastOutputRows[i, 2].ToString();
+						string member = fastOutputRows[i, 0];
+						string inputIndex = fastOutputRows[i, 1];
+						string behaviourName = fastOutputRows[i, 2];
 						bool isEnumBehaviour = false;
 						// A fast-output behaviour named "<output>_<name>" is an enum behaviour
 						// when both parts match an enum row. Otherwise it is treated as a
@@ -1467,7 +1465,7 @@ internal partial class Module1
 				int conditionIndex = 0;
 				for (int i = 0; i < inputCount; i++)
 				{
-					string condition = inputConditions[i, 5].ToString();
+					string condition = inputConditions[i, 5];
 					if (condition != "")
 					{
 						string conditionName = string.Join("_", condition.Split(' '));
