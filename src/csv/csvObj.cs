@@ -1,5 +1,4 @@
 using System;
-using System.Data.OleDb;
 using System.IO;
 
 namespace csv
@@ -97,9 +96,7 @@ namespace csv
 						// field is kept as an empty string.
 						while(input.IndexOf(',')>=0)
 						{
-							string newdata;
-							newdata = input.Substring(0,input.IndexOf(','));
-							data[i-rowsHeader,1] = newdata;
+							data[i-rowsHeader,1] = input.Substring(0,input.IndexOf(','));
 							input = input.Substring(input.IndexOf(',')+1);
 							k = 2;
 							while(input.IndexOf(',')>=0)
